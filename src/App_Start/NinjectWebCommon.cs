@@ -1,3 +1,6 @@
+[assembly: WebActivatorEx.PreApplicationStartMethod(typeof(MvcApplication3.App_Start.NinjectWebCommon), "Start")]
+[assembly: WebActivatorEx.ApplicationShutdownMethodAttribute(typeof(MvcApplication3.App_Start.NinjectWebCommon), "Stop")]
+
 namespace MvcApplication3.App_Start
 {
     using System;

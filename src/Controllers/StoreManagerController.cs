@@ -78,7 +78,7 @@ namespace MvcApplication3.Controllers
         public ActionResult EditSong(Store s)
         {
             Database1Entities6 ed = new Database1Entities6();
-            ed.Entry(s).State = System.Data.EntityState.Modified;
+            ed.Entry(s).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             ed.SaveChanges();
             return View("Main", ed.Stores.ToList());
         }

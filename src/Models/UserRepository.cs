@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using Ninject.Activation;
-using System.Data.Entity;
+using Microsoft.EntityFrameworkCore;
 
 namespace MvcApplication3.Models
 {
