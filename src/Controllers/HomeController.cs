@@ -52,7 +52,7 @@ namespace MvcApplication3.Controllers
             string t = "application/mp3";
             Database1Entities6 ed = new Database1Entities6();
             Store st = ed.Stores.First(x => x.Id == id);
-            string filename = "~/Files/" + st.Title.Trim();
+            string filename = Server.MapPath("~/Files/" + st.Title.Trim());
             return File(filename, t, st.Title.Trim() + ".mp3");
         }
 

@@ -22,6 +22,8 @@ namespace MvcApplication3.Controllers
         }
         public ActionResult Browse(string search)
         {
+            if (search == null)
+                return RedirectToAction("Index");
             try
             {
                 Database1Entities6 ed = new Database1Entities6();
