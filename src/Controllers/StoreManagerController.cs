@@ -139,7 +139,7 @@ namespace MvcApplication3.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
               var file = Request.Files[i];
-              file.SaveAs(Server.MapPath("~\\Files\\" + Path.GetFileName(file.FileName)));
+              file.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(file.FileName)));
               s.Title = file.FileName;
             }
             Database1Entities6 ed = new Database1Entities6();
