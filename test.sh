@@ -6,13 +6,13 @@ run=$(date +%s%N)
 tmp=$(mktemp -d)
 setsid ./start.sh > "$tmp/site.log" 2>&1 &
 pid=$!
-trap 'kill -- -$pid; rm -r "$tmp" src/Files/song$run.mp3' EXIT
+trap 'kill -- -$pid; rm -rf "$tmp" src/Files/*$run*' EXIT
 for i in $(seq 180); do curl -sf -o /dev/null $site/Store && break; sleep 1; done
 passed=0 failed=0
 check() { # a name, then a command that succeeds when the job works
     if "${@:2}"; then passed=$((passed + 1)); else failed=$((failed + 1)); echo "FAIL: $1"; fi
 }
-get() { curl -s "$site$@"; }
+get() { curl -s -b "$tmp/admin" "$site$@"; } # as the admin that Approve signs in
 has() { get "${@:2}" | grep -q "$1"; }
 not() { ! "$@"; }
 goes() { [ "$(curl -s -o /dev/null -w '%{redirect_url}' "$site${@:2}")" = "$site$1" ]; }
@@ -21,6 +21,10 @@ sql() { PGPASSWORD=songstore psql -h localhost -U songstore songstore -qtA -v ru
 
 check "home page" has "Welcome to the Song Store" /
 check "store index" has "hello from index" /Store
+sql <<< "INSERT INTO \"Admins\" (\"Name\", \"Password\") VALUES ('admin' || :'run', 'secret')"
+check "Approve with a right admin leads to Index" goes /StoreManager /StoreManager/Approve -c "$tmp/admin" -d "user=admin$run&pass=secret"
+check "Approve with a wrong one leads back to Option" goes /StoreManager/Option /StoreManager/Approve -d "user=admin$run&pass=wrong"
+check "StoreManager without an admin leads to Option" goes /StoreManager/Option /StoreManager/Main
 for page in "Home/About:The Song Store: find" "Home/Feedback:FeedbackSave" "Home/Register:/Home/ApproveReg" \
     "Home/RemoteRegister:/Home/doesUserNameExist" "Store/Details:Details" "StoreManager/Option:/StoreManager/Approve" \
     "StoreManager/Index:/StoreManager/DeleteCat" "StoreManager/Create:/StoreManager/Song" "StoreManager/Details:Details" \
@@ -29,9 +33,6 @@ for page in "Home/About:The Song Store: find" "Home/Feedback:FeedbackSave" "Home
 done
 
 # Admin
-sql <<< "INSERT INTO \"Admins\" (\"Name\", \"Password\") VALUES ('admin' || :'run', 'secret')"
-check "Approve with a right admin leads to Index" goes /StoreManager /StoreManager/Approve -d "user=admin$run&pass=secret"
-check "Approve with a wrong one leads to Main" goes /StoreManager/Main /StoreManager/Approve -d "user=admin$run&pass=wrong"
 g=Genre$run a=Artist$run song=song$run.mp3
 for name in Gone$run $g; do get /StoreManager/AddCategory -d "Name=$name" > /dev/null; done
 gone=$(sql <<< "SELECT \"Id\" FROM \"Genres\" WHERE \"Name\" = 'Gone' || :'run'")
@@ -45,6 +46,10 @@ check "Song offers the artists by id" has "value=\"$aid\">$a<" /StoreManager/Son
 echo "song $run" > "$tmp/$song"
 get /StoreManager/AddSong -F "file=@$tmp/$song" -F genre=$gid -F artist=$aid > /dev/null
 check "AddSong stores the file" cmp -s src/Files/$song "$tmp/$song"
+mkdir "$tmp/other" && echo other > "$tmp/other/$song" && echo page > "$tmp/page$run.aspx"
+for f in "$tmp/other/$song" "$tmp/page$run.aspx"; do get /StoreManager/AddSong -F "file=@$f" -F genre=$gid -F artist=$aid > /dev/null; done
+check "AddSong keeps the file of the same name" cmp -s src/Files/$song "$tmp/$song"
+check "AddSong refuses a file that is not an mp3" [ ! -e src/Files/page$run.aspx ]
 sid=$(sql <<< "SELECT \"Id\" FROM \"Stores\" WHERE \"Title\" = 'song' || :'run' || '.mp3'")
 check "AddSong stores the song" [ "$(sql <<< "SELECT \"GenreId\", \"ArtistId\" FROM \"Stores\" WHERE \"Id\" = $sid")" = "$gid|$aid" ]
 check "Main lists the songs" has "/StoreManager/Delete/$sid" /StoreManager/Main

@@ -70,7 +70,7 @@ namespace MvcApplication3.Controllers
             Database1Entities6 ed = new Database1Entities6();
             ed.Feedbacks.Add(f);
             ed.SaveChanges();
-            ViewData["Message"] = "Feedback saved";
+            TempData["Message"] = "Feedback saved";
             return RedirectToAction("Index");
         }
         public ActionResult Register()
@@ -141,7 +141,8 @@ namespace MvcApplication3.Controllers
         public ActionResult RemoteApproveReg(User s)
         {
             Database1Entities6 ed = new Database1Entities6();
-           
+            if (!ModelState.IsValid || ed.Users.Any(x => x.Name == s.Name))
+                return RedirectToAction("RemoteRegister");
                 
                 ed.Users.Add(s);
                 ed.SaveChanges();

@@ -15,6 +15,14 @@ namespace MvcApplication3.Controllers
         public StoreManagerController( IUserRepository user){
             repo = user;
         }
+
+        // Every action but the sign-in page and its check needs an admin signed in by Approve.
+        protected override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            var action = filterContext.ActionDescriptor.ActionName;
+            if (Session["admin"] == null && action != "Option" && action != "Approve")
+                filterContext.Result = RedirectToAction("Option");
+        }
         // GET: /StoreManager/
 
         public ActionResult Index()
@@ -36,10 +44,11 @@ namespace MvcApplication3.Controllers
                           where (x.Name == nn && x.Password == pass)
                           select x;
                         if (results.Count() > 0)
-                        { return RedirectToAction("Index");
+                        { Session["admin"] = nn;
+                          return RedirectToAction("Index");
                         }
                         else
-                        { return RedirectToAction("Main"); }
+                        { return RedirectToAction("Option"); }
         }
         
         public ActionResult Main()
@@ -139,8 +148,12 @@ namespace MvcApplication3.Controllers
             for (int i = 0; i < Request.Files.Count; i++)
             {
               var file = Request.Files[i];
-              file.SaveAs(Server.MapPath("~/Files/" + Path.GetFileName(file.FileName)));
-              s.Title = file.FileName;
+              var name = Path.GetFileName(file.FileName);
+              var path = Server.MapPath("~/Files/" + name);
+              if (Path.GetExtension(name).ToLower() != ".mp3" || System.IO.File.Exists(path))
+                  return RedirectToAction("Song");
+              file.SaveAs(path);
+              s.Title = name;
             }
             Database1Entities6 ed = new Database1Entities6();
             s.GenreId = int.Parse(Request.Form["genre"]);
