@@ -16,31 +16,31 @@ namespace MvcApplication3.Models
     {
         public void DeleteCategory(int id)
         {
-            Database1Entities6 ec = new Database1Entities6();
-            Genre c = ec.Genres.Where(x => x.Id == id).First();
-            ec.Genres.Remove(c);
-            ec.SaveChanges();
+            Database1Entities6 ed = new Database1Entities6();
+            Genre c = ed.Genres.Where(x => x.Id == id).First();
+            ed.Genres.Remove(c);
+            ed.SaveChanges();
         }
         public void AddArtist(Artist a)
         {
 
-            Database1Entities6 id = new Database1Entities6();
-            id.Artists.Add(a);
-            id.SaveChanges();
+            Database1Entities6 ed = new Database1Entities6();
+            ed.Artists.Add(a);
+            ed.SaveChanges();
         }
         public void AddCategory(Genre c)
         {
 
-            Database1Entities6 id = new Database1Entities6();
-            id.Genres.Add(c);
-            id.SaveChanges();
+            Database1Entities6 ed = new Database1Entities6();
+            ed.Genres.Add(c);
+            ed.SaveChanges();
         }
         public void DeleteSuggestion(int id)
         {
-            Database1Entities6 full = new Database1Entities6();
-            Feedback f = full.Feedbacks.Where(x => x.Id == id).First();
-            full.Feedbacks.Remove(f);
-            full.SaveChanges();
+            Database1Entities6 ed = new Database1Entities6();
+            Feedback f = ed.Feedbacks.Where(x => x.Id == id).First();
+            ed.Feedbacks.Remove(f);
+            ed.SaveChanges();
         }
     }
    
