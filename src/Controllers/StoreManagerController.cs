@@ -37,14 +37,14 @@ namespace MvcApplication3.Controllers
 
         public ActionResult Approve()
         {
-            var nn = Request["user"];
+            var user = Request["user"];
             var pass = Request["pass"];
             Database1Entities6 ed = new Database1Entities6();
             var results = from x in ed.Admins
-                          where (x.Name == nn && x.Password == pass)
+                          where (x.Name == user && x.Password == pass)
                           select x;
                         if (results.Count() > 0)
-                        { Session["admin"] = nn;
+                        { Session["admin"] = user;
                           return RedirectToAction("Index");
                         }
                         else
