@@ -49,11 +49,10 @@ namespace MvcApplication3.Controllers
 
         public FileResult Download(int id)
         {
-            string t = "application/mp3";
             Database1Entities6 ed = new Database1Entities6();
             Store st = ed.Stores.First(x => x.Id == id);
             string filename = Server.MapPath("~/Files/" + st.Title.Trim());
-            return File(filename, t, st.Title.Trim() + ".mp3");
+            return File(filename, "application/mp3", st.Title.Trim() + ".mp3");
         }
 
         public ActionResult About()
