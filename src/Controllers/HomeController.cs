@@ -12,9 +12,9 @@ namespace MvcApplication3.Controllers
     {
         IUserRepository repo;
         Database1Entities6 ed = new Database1Entities6();
-        public HomeController(IUserRepository user)
+        public HomeController(IUserRepository repository)
         {
-            repo = user;
+            repo = repository;
         }
 
         public ActionResult Index()

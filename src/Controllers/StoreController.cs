@@ -9,9 +9,9 @@ namespace MvcApplication3.Controllers
     public class StoreController : Controller
     {
         IUserRepository repo;
-        public StoreController(IUserRepository user)
+        public StoreController(IUserRepository repository)
         {
-            repo = user;
+            repo = repository;
         }
         //
         // GET: /Store/

@@ -12,8 +12,8 @@ namespace MvcApplication3.Controllers
     {
         private IUserRepository repo;
         Database1Entities6 ed = new Database1Entities6();
-        public StoreManagerController( IUserRepository user){
-            repo = user;
+        public StoreManagerController( IUserRepository repository){
+            repo = repository;
         }
 
         // Every action but the sign-in page and its check needs an admin signed in by Approve.
